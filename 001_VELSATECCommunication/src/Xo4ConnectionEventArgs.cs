@@ -1,0 +1,11 @@
+using System;
+
+namespace VELSATEC.Communication
+{
+    /// <summary>
+    /// Carries no data.
+    /// </summary>
+    public class Xo4ConnectionEventArgs : EventArgs
+    {
+    }
+}
