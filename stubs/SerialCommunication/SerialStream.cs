@@ -67,10 +67,19 @@ namespace Xo.Utillities.SerialCommunication
             this.writeConstant = writeConstant + writeMultiplier;
         }
 
+        /// <summary>
+        /// A poll interrupted by a signal (Mono's garbage collector sends them) waits again for the
+        /// time left.
+        /// </summary>
         private bool Wait(short events, int timeout)
         {
             var pfd = new PollFd { fd = fd, events = events };
-            return poll(ref pfd, 1, timeout) > 0;
+            var waited = Stopwatch.StartNew();
+            int ready;
+            do
+                ready = poll(ref pfd, 1, Math.Max(0, timeout - (int)waited.ElapsedMilliseconds));
+            while (ready < 0 && waited.ElapsedMilliseconds < timeout);
+            return ready > 0;
         }
 
         /// <summary>
