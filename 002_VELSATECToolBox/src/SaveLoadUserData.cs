@@ -263,7 +263,7 @@ namespace VELSATEC.ToolBox
 
                 // Packets are read until a read times out; that timeout is the only end-of-data
                 // signal, so a slow unit can cut the data short with no error.
-                while (Xo4Workstation.Connection.ReadPacket(ackPacket, ReadWriteTimeout) != ReadResult.Timeout)
+                while (Xo4Workstation.Connection.ReadPacket(ackPacket, ReadWriteTimeout) != ReadResult.TimedOut)
                 {
                     for (int i = 0; i < 153; i++)
                     {

@@ -145,7 +145,7 @@ namespace VELSATEC.ToolBox
                 try
                 {
                     Xo4Packet6Bytes ackPacket = new Xo4Packet6Bytes();
-                    if (!Xo4Workstation.Connection.SendAndReceive(new CommandPacket(Command.Command_INITFIRMWAREUPLOAD), ackPacket, ReadWriteTimeout, 1))
+                    if (!Xo4Workstation.Connection.SendAndReceive(new CommandPacket(Command.DeleteFlash), ackPacket, ReadWriteTimeout, 1))
                     {
                         e.Result = false;
                         return;
@@ -187,7 +187,7 @@ namespace VELSATEC.ToolBox
                     // The restore command goes out only after this fixed 3-second pause, and no
                     // reply to it is read.
                     Thread.Sleep(3000);
-                    Xo4Workstation.Connection.SendPacket(new CommandPacket(Command.Command_RESTORE));
+                    Xo4Workstation.Connection.SendPacket(new CommandPacket(Command.StartProgram));
 
                     e.Result = true;
                 }
