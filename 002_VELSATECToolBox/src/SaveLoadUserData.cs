@@ -188,14 +188,14 @@ namespace VELSATEC.ToolBox
 
                 int index = 0;
                 // Data goes out in 153-byte chunks into bytes 1 to 153 of each packet. A length
-                // that is not a multiple of 153 reads past the array on the last chunk.
+                // that is not a multiple of 153 leaves the rest of the last packet zero.
                 while (index < (userData.Length - 1))
                 {
                     ackPacket.ClearContent();
 
                     Xo4Packet157Bytes userDataPacket = new Xo4Packet157Bytes();
                   
-                    for (int i = 0; i < 153; i++)
+                    for (int i = 0; i < 153 && index + i < userData.Length; i++)
                     {
                         userDataPacket.Bytes[i + 1] = userData[index + i];
                     }

@@ -176,10 +176,9 @@ namespace VELSATEC.ToolBox
                         }
                         offset += 152;
                         double size = binFileBytes.Length;
-                        double left = binFileBytes.Length - offset;
+                        double left = Math.Max(0, binFileBytes.Length - offset);
                         // Progress is the share already sent: with 1000 bytes, after the first
-                        // packet left is 848 and progress is 15. On the last pass left goes
-                        // negative, so progress can exceed 100.
+                        // packet left is 848 and progress is 15; after the last it is 100.
                         int progress = (int)((100 - ((left / size) * 100)));
                         worker.ReportProgress(progress);
                     }

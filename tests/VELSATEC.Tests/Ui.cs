@@ -105,6 +105,8 @@ namespace VELSATEC.Tests
             var box = WaitForForm(f => f.GetType().Name == "MessageBoxForm");
             var text = (string)box.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(box);
             box.BeginInvoke(new Action(box.Close));
+            for (int i = 0; i < 100 && box.Visible; i++)
+                Thread.Sleep(50);
             return text;
         }
     }
