@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using VELSATEC.Communication;
 using Xunit;
 
@@ -85,6 +86,10 @@ namespace VELSATEC.Tests
             Assert.True(connection.Open(unit.Port));
             Assert.Throws<ArgumentException>(() => connection.SendAndReceive(Echo(), new Xo4Packet157Bytes(), 10, -1));
             Assert.False(connection.SendAndReceive(Echo(), new Xo4Packet157Bytes(), 10, 0));
+            // The unit does not answer the start of a configuration write: each try waits its timeout.
+            var watch = System.Diagnostics.Stopwatch.StartNew();
+            Assert.False(connection.SendAndReceive(new Xo4Packet157Bytes(new byte[] { 0x80, 5, 0x86 }), new Xo4Packet157Bytes(), 200, 2));
+            Assert.True(watch.ElapsedMilliseconds >= 380);
         }
     }
 
@@ -104,6 +109,25 @@ namespace VELSATEC.Tests
             Assert.True(packet.CheckCrc());
             packet.Bytes[5] ^= 1;
             Assert.False(packet.CheckCrc());
+        }
+
+        [Fact]
+        public void WrittenPacketIsFramedAndReadsBack()
+        {
+            var path = System.IO.Path.GetTempFileName();
+            var stream = new Xo.Utillities.SerialCommunication.SerialStream(path);
+            new CommandPacket(Command.BootCheck).WriteToStream(stream);
+            stream.Close();
+            var bytes = System.IO.File.ReadAllBytes(path);
+            Assert.Equal(new byte[] { 0xFA, 0x40, 0xC0 }, bytes.Take(3));
+            Assert.Equal(0xFE, bytes[5]);
+
+            stream = new Xo.Utillities.SerialCommunication.SerialStream(path);
+            var packet = new Xo4Packet6Bytes();
+            Assert.Equal(ReadResult.Ok, packet.ReadFromStreamWithTimeout(stream, 100));
+            stream.Close();
+            System.IO.File.Delete(path);
+            Assert.Equal(bytes, packet.Bytes);
         }
 
         [Fact]
