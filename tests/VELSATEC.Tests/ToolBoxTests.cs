@@ -111,6 +111,10 @@ namespace VELSATEC.Tests
             var unitItems = UnitItems();
             foreach (var item in Items().Values)
                 Assert.Equal(int.Parse(unitItems[item.Number][1]), item.GetValue());
+            // The panel shows the values read: one row per item, named after its property.
+            var light = unitItems[7];
+            Ui.Assert(Ui.MainForm, () => ((NumericUpDown)Ui.Named(Ui.MainForm, "CupFillerSeconds")).Value == int.Parse(unitItems[1][1])
+                && Ui.Named(Ui.MainForm, "Light").Text.TrimEnd() == light[2 + int.Parse(light[1])]);
             // Every id the unit sent is either an item or dropped as suspension-specific.
             Assert.DoesNotContain("Could not find", console.ToString());
             Assert.DoesNotContain("Missing", console.ToString());
@@ -120,14 +124,16 @@ namespace VELSATEC.Tests
         public void WriteConfigurationStoresTheValuesOnTheUnit()
         {
             RunConfigurationJob("Read configuration");
-            var items = Items();
-            ((IntegerRangeConfigurationItem)items[1]).Value = 7;
-            ((ChoicesConfigurationItem)items[7]).SelectedIndex = 0;
+            Ui.MainForm.Invoke(new Action(() =>
+            {
+                ((NumericUpDown)Ui.Named(Ui.MainForm, "CupFillerSeconds")).Value = 7;
+                ((ComboBox)Ui.Named(Ui.MainForm, "Light")).SelectedIndex = 0;
+            }));
             RunConfigurationJob("Write configuration");
             var unitItems = UnitItems();
-            foreach (var item in items.Values)
+            foreach (var item in Items().Values)
                 Assert.Equal(item.GetValue(), int.Parse(unitItems[item.Number][1]));
-            Assert.Equal("7", unitItems[1][1]);
+            Assert.Equal(new[] { "7", "0" }, new[] { unitItems[1][1], unitItems[7][1] });
         }
 
         [Fact]
