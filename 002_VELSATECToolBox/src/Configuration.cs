@@ -15,7 +15,7 @@ namespace VELSATEC.ToolBox
         private Dictionary<int, ConfigurationItem> configurationItems;
 
         /// <summary>
-        /// Becomes true only after Get finishes.
+        /// Becomes true only after a Get that read the unit.
         /// </summary>
         public bool IsInitialized { get; private set; }
 
@@ -570,7 +570,13 @@ namespace VELSATEC.ToolBox
         public void Get()
         {
             Dictionary<int, Xo4Packet157Bytes> receivedConfigurationItems;
-            GetConfiguration(out receivedConfigurationItems);
+            // Nothing was read when the connection failed or the first request got no answer; the
+            // items keep what they had.
+            if (GetConfiguration(out receivedConfigurationItems) <= 0)
+            {
+                MessageBox.Show("Failed");
+                return;
+            }
 
             Console.WriteLine("-------------START------------");
             foreach (int key in receivedConfigurationItems.Keys)
@@ -645,8 +651,7 @@ namespace VELSATEC.ToolBox
                 }
             }
 
-            // This is set once the method reaches the end, however many items arrived and even
-            // when the download returned nothing.
+            // This is set once the method reaches the end, however many items arrived.
             IsInitialized = true;
         }
 

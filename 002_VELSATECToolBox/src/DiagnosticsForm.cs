@@ -307,9 +307,10 @@ namespace VELSATEC.ToolBox
                     return;
                 }
 
-                // Invoke blocks until isConnected is true, so a Disconnect click during polling
-                // takes the waiting path.
-                this.Invoke(new OnConnectedDelegate(this.OnConnected));
+                // Posted, not invoked, because the UI thread may be waiting in OnClosing. The button
+                // reads Disconnect only once isConnected is true, so a Disconnect click takes the
+                // waiting path.
+                this.BeginInvoke(new OnConnectedDelegate(this.OnConnected));
 
                 while (!this.doDisconnect)
                 {
@@ -329,9 +330,9 @@ namespace VELSATEC.ToolBox
                 }
 
                 // This must not be Invoke, because the UI thread may be blocked in
-                // disconnectedEvent.WaitOne and would never process it.
+                // disconnectedEvent.WaitOne or OnClosing and would never process it.
                 this.BeginInvoke(new OnDisconnectedDelegate(this.OnDisconnected));
-                // Releases the UI thread waiting in connectButton_Click or OnClosing.
+                // Releases the UI thread waiting in connectButton_Click.
                 this.disconnectedEvent.Set();
             }
             finally
@@ -364,7 +365,7 @@ namespace VELSATEC.ToolBox
                 return;
             }
             doDisconnect = false;
-            Thread thread = new Thread(BackgroundThreadBody);
+            thread = new Thread(BackgroundThreadBody);
             thread.Start();
         }
 
@@ -372,12 +373,12 @@ namespace VELSATEC.ToolBox
 
         protected override void OnClosing(CancelEventArgs e)
         {
-            if (this.isConnected)
+            if (this.thread != null && this.thread.IsAlive)
             {
                 this.doDisconnect = true;
-                // The same wait as Disconnect, so the form does not close while the worker still
-                // uses it.
-                this.disconnectedEvent.WaitOne();
+                // Waits for the worker to end, also while it is still opening the connection, so
+                // the form does not close while the worker still uses it.
+                this.thread.Join();
             }
         }
 

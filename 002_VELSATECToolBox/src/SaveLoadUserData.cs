@@ -55,8 +55,8 @@ namespace VELSATEC.ToolBox
 
             uploadUserDataBackgroundWorker.RunWorkerCompleted += delegate(object sender, RunWorkerCompletedEventArgs e)
             {
-                // The cast fails if DoWork threw, since Result is then unset.
-                bool succes = (bool)e.Result;
+                // Result is unset, and reading it throws, if DoWork threw; that counts as a failure.
+                bool succes = e.Error == null && (bool)e.Result;
 
                 WaitForm.HideForm();
                 if (!succes)
@@ -85,12 +85,12 @@ namespace VELSATEC.ToolBox
 
             downloadUserDataBackgroundWorker.RunWorkerCompleted += delegate(object sender, RunWorkerCompletedEventArgs e)
             {
-                byte[] userData = e.Result as byte[];
+                byte[] userData = e.Error == null ? e.Result as byte[] : null;
 
                 WaitForm.HideForm();
                 if (userData != null)
                 {
-                    // A failed or cancelled save shows no message.
+                    // A cancelled save shows no message; a failed one has shown its own.
                     if (!SaveUserDataToFile(userData))
                     {
                     }
@@ -305,8 +305,9 @@ namespace VELSATEC.ToolBox
                     stream = File.Open(dialog.FileName, FileMode.Create);
                     stream.Write(userData, 0, userData.Length);
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
+                    MessageBox.Show(string.Format("Error writing file ({0})", ex.Message));
                     return false;
                 }
                 finally

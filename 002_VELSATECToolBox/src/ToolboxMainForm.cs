@@ -56,7 +56,10 @@ namespace VELSATEC.ToolBox
             configurationWorker.RunWorkerCompleted += delegate(object sender, RunWorkerCompletedEventArgs e)
             {
                 WaitForm.HideForm();
-                if ((Action)e.Result == configuration.Get)
+                // Result is unset, and reading it throws, if the job threw.
+                if (e.Error != null)
+                    MessageBox.Show("Failed");
+                else if ((Action)e.Result == configuration.Get && configuration.IsInitialized)
                     FillConfigurationPanel();
                 EnableConfigurationButtons(true);
             };
@@ -116,7 +119,7 @@ namespace VELSATEC.ToolBox
                 {
                     var choices = (ChoicesConfigurationItem)item;
                     var list = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList };
-                    // A read that got nothing from the unit leaves Choices null: the list stays empty.
+                    // An item the unit did not send leaves Choices null: the list stays empty.
                     list.Items.AddRange(choices.Choices ?? new string[0]);
                     list.SelectedIndex = choices.SelectedIndex < list.Items.Count ? choices.SelectedIndex : -1;
                     list.SelectedIndexChanged += delegate { choices.SelectedIndex = list.SelectedIndex; };

@@ -205,8 +205,8 @@ namespace VELSATEC.ToolBox
 
         private void worker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            // Result stays unset if DoWork threw, and this cast then fails.
-            if ((bool)e.Result)
+            // Result stays unset, and reading it throws, if DoWork threw; that counts as a failure.
+            if (e.Error == null && (bool)e.Result)
             {
                 MessageBox.Show("Firmware upload completed");
             }

@@ -84,6 +84,7 @@ namespace Xo.Utillities.SerialCommunication
 
         /// <summary>
         /// Returns the bytes that have come, up to count, or 0 when none came within the read timeout.
+        /// A line that is gone (ready, but at its end) throws, as a removed port does.
         /// </summary>
         public int Read(byte[] buffer, int offset, int count)
         {
@@ -91,7 +92,7 @@ namespace Xo.Utillities.SerialCommunication
                 return 0;
             var chunk = new byte[count];
             int n = (int)read(fd, chunk, (IntPtr)count);
-            if (n < 0)
+            if (n <= 0)
                 throw new IOException("Read failed on " + Port);
             Array.Copy(chunk, 0, buffer, offset, n);
             return n;

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.Drawing;
 using System.IO;
 using System.Linq;
@@ -92,6 +93,48 @@ namespace VELSATEC.Tests
             Ui.WaitUntil(form, () => Ui.Named(form, "connectButton").Text == "Connect");
             Ui.Click(form, "Close");
             Ui.WaitUntil(Ui.MainForm, () => form.IsDisposed);
+        }
+
+        [Fact]
+        public void ClosingDiagnosticsWhileItConnectsEndsTheConnection()
+        {
+            // A port with nothing on its far end comes first, so connecting takes a while.
+            var silent = Path.Combine(unit.State, "silent");
+            var line = Process.Start("socat", string.Format("pty,raw,echo=0,link={0} pty,raw,echo=0", silent));
+            UnitFixture.WaitFor(silent);
+            Environment.SetEnvironmentVariable("XO_COM_PORTS", silent + "," + unit.Port);
+            try
+            {
+                Ui.Click(Ui.MainForm, "Diagnostics");
+                var form = Ui.WaitForForm(f => f is DiagnosticsForm);
+                Ui.Click(form, "Connect");
+                Ui.WaitUntil(form, () => Xo4Workstation.Connection.IsConnected);
+                Ui.Click(form, "Close");
+                Ui.WaitUntil(Ui.MainForm, () => form.IsDisposed);
+                // The worker is done with the line, not still connecting for a window that is gone.
+                Assert.False(Xo4Workstation.Connection.IsConnected);
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("XO_COM_PORTS", unit.Port);
+                line.Kill();
+            }
+        }
+
+        [Fact]
+        public void ReadConfigurationWithoutTheUnitSaysSo()
+        {
+            Environment.SetEnvironmentVariable("XO_COM_PORTS", unit.State + "/missing");
+            try
+            {
+                Ui.Click(Ui.MainForm, "Read configuration");
+                Assert.Equal("Failed", Ui.CloseMessageBox());
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("XO_COM_PORTS", unit.Port);
+            }
+            Ui.WaitUntil(Ui.MainForm, () => Ui.Find<Button>(Ui.MainForm, b => b.Text == "Read configuration").Enabled);
         }
 
         [Fact]

@@ -31,7 +31,7 @@ namespace VELSATEC.Tests
             Environment.SetEnvironmentVariable("XO_COM_PORTS", Port);
         }
 
-        private static void WaitFor(string path)
+        internal static void WaitFor(string path)
         {
             for (int i = 0; i < 100 && !File.Exists(path); i++)
                 Thread.Sleep(100);
@@ -40,7 +40,9 @@ namespace VELSATEC.Tests
         public void Dispose()
         {
             unit.Kill();
+            unit.WaitForExit();
             socat.Kill();
+            socat.WaitForExit();
             Directory.Delete(State, true);
         }
     }

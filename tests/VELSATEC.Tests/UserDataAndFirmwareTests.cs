@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using System.Windows.Forms;
 using VELSATEC.ToolBox;
 using Xunit;
@@ -21,6 +22,22 @@ namespace VELSATEC.Tests
         private string UnitUserData
         {
             get { return Path.Combine(unit.State, "userdata.velsatec"); }
+        }
+
+        /// <summary>
+        /// Starts a job on a line of its own and unplugs that line once the unit's file holds more
+        /// than its first kilobyte.
+        /// </summary>
+        private void UnplugDuring(Action start, string file)
+        {
+            using (var other = new UnitFixture())
+            {
+                start();
+                var path = Path.Combine(other.State, file);
+                for (int i = 0; i < 1000 && !(File.Exists(path) && new FileInfo(path).Length > 1000); i++)
+                    Thread.Sleep(10);
+            }
+            Environment.SetEnvironmentVariable("XO_COM_PORTS", unit.Port);
         }
 
         private static void WaitForUserDataButtons()
@@ -70,6 +87,26 @@ namespace VELSATEC.Tests
         }
 
         [Fact]
+        public void LoadUserDataReportsALostLine()
+        {
+            var data = new byte[3000 * 153];
+            for (int i = 0; i < data.Length; i += 153)
+            {
+                data[i] = 0x81;
+                data[i + 1] = 0x07;
+            }
+            var path = Path.Combine(unit.State, "large.velsatec");
+            File.WriteAllBytes(path, data);
+            UnplugDuring(() =>
+            {
+                Ui.Click(Ui.MainForm, "Load user data");
+                Ui.AnswerFileDialog(path);
+            }, "userdata.velsatec");
+            Assert.Equal("Communication error, please try again.", Ui.CloseMessageBox());
+            WaitForUserDataButtons();
+        }
+
+        [Fact]
         public void LoadingAFileThatIsNotUserDataShowsItsMessage()
         {
             var path = Path.Combine(unit.State, "notes.txt");
@@ -103,6 +140,27 @@ namespace VELSATEC.Tests
             }
             // The image goes out in whole packets of 152 bytes, the last one padded with zeros.
             Assert.Equal(image.Concat(new byte[7 * 152 - 1000]), File.ReadAllBytes(Path.Combine(unit.State, "flash.bin")));
+        }
+
+        [Fact]
+        public void UploadFirmwareReportsALostLine()
+        {
+            Directory.CreateDirectory(firmware);
+            File.WriteAllBytes(Path.Combine(firmware, "unit.bin"), new byte[500000]);
+            try
+            {
+                UnplugDuring(() =>
+                {
+                    Ui.Click(Ui.MainForm, "Upload firmware");
+                    Ui.Click(Ui.WaitForForm(f => f is UploadSelectFileForm), "OK");
+                    Ui.Click(Ui.WaitForForm(f => f is UploadWarningForm), "OK");
+                }, "flash.bin");
+                Assert.Equal("Firmware upload failed", Ui.CloseMessageBox());
+            }
+            finally
+            {
+                Directory.Delete(firmware, true);
+            }
         }
 
         [Fact]
