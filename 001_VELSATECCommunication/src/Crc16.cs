@@ -92,7 +92,7 @@ namespace VELSATEC.Communication
 		{
             crc = ResetValue;
 			// Walks the block from the last byte to the first.
-			for (int i = length - 1; i >= offset; i--) 
+			for (int i = offset + length - 1; i >= offset; i--) 
 				SimpleNextByte(data[i]);
 			return SimpleGetCrc();
 		}

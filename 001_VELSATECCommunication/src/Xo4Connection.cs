@@ -90,8 +90,9 @@ namespace VELSATEC.Communication
 
         public bool Open(string port)
         {
-            // Up to three attempts; a failed attempt closes the partly opened stream before the
-            // next one.
+            // A stream still held from an earlier open is released first. Up to three attempts; a
+            // failed attempt closes the partly opened stream before the next one.
+            Close();
             int retry = 3;
             while (retry-- > 0)
             {
