@@ -364,6 +364,12 @@ namespace VELSATEC.ToolBox
                 disconnectedEvent.WaitOne();
                 return;
             }
+            // A worker still connecting, or still closing, is left to finish: a second one would
+            // share its connection.
+            if (thread != null && thread.IsAlive)
+            {
+                return;
+            }
             doDisconnect = false;
             thread = new Thread(BackgroundThreadBody);
             thread.Start();
