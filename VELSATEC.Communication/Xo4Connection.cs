@@ -12,7 +12,7 @@ namespace VELSATEC.Communication
 
         public bool IsConnected { get; private set; }
         /// <summary>
-        /// Milliseconds per reply during port scanning.
+        /// Milliseconds per reply, during port scanning and the configuration transfers.
         /// </summary>
         public readonly int READ_TIMEOUT = 750;
 

@@ -691,8 +691,8 @@ namespace VELSATEC.ToolBox
                 ConfigurationItemPacket itempkt = new ConfigurationItemPacket();
                 // The first request asks for the first setup item. Each later request asks for the
                 // next item, and the end of the data is detected only when a request fails after
-                // its retries, using the 750 and 3 arguments.
-                if (!Xo4Workstation.Connection.SendAndReceive(getFirstSetupDataPacket, itempkt, 750, 3)) return 0;
+                // its retries, using the READ_TIMEOUT and 3 arguments.
+                if (!Xo4Workstation.Connection.SendAndReceive(getFirstSetupDataPacket, itempkt, Xo4Workstation.Connection.READ_TIMEOUT, 3)) return 0;
 
                 int count = 1;
                 do
@@ -704,7 +704,7 @@ namespace VELSATEC.ToolBox
 
                     itempkt = new ConfigurationItemPacket();
                 }
-                while (Xo4Workstation.Connection.SendAndReceive(getNextSetupDataPacket, itempkt, 750, 3));
+                while (Xo4Workstation.Connection.SendAndReceive(getNextSetupDataPacket, itempkt, Xo4Workstation.Connection.READ_TIMEOUT, 3));
 
                 return count;
             }
@@ -751,7 +751,7 @@ namespace VELSATEC.ToolBox
                     setNextSetupDataPacket.Bytes[6] = (byte)item.GetValue();
                     setNextSetupDataPacket.Bytes[7] = (byte)(item.GetValue() >> 8);
 
-                    if (!Xo4Workstation.Connection.SendAndReceive(setNextSetupDataPacket, rcvPkt, 750, 3)) return false;
+                    if (!Xo4Workstation.Connection.SendAndReceive(setNextSetupDataPacket, rcvPkt, Xo4Workstation.Connection.READ_TIMEOUT, 3)) return false;
                     if (rcvPkt.Bytes[3] != 0x47) return false;
                 }
 
@@ -765,7 +765,7 @@ namespace VELSATEC.ToolBox
                     setNextSetupDataPacket.Bytes[6] = (byte)item.GetValue();
                     setNextSetupDataPacket.Bytes[7] = (byte)(item.GetValue() >> 8);
 
-                    if (!Xo4Workstation.Connection.SendAndReceive(setNextSetupDataPacket, rcvPkt, 750, 3)) return false;
+                    if (!Xo4Workstation.Connection.SendAndReceive(setNextSetupDataPacket, rcvPkt, Xo4Workstation.Connection.READ_TIMEOUT, 3)) return false;
                     if (rcvPkt.Bytes[3] != 0x47) return false;
                 }
 
