@@ -1,6 +1,3 @@
-using Xo;
-using Xo.Utillities.SerialCommunication;
-
 namespace VELSATEC.Communication
 {
     /// <summary>

@@ -56,10 +56,10 @@ namespace VELSATEC.ToolBox
             uploadUserDataBackgroundWorker.RunWorkerCompleted += delegate(object sender, RunWorkerCompletedEventArgs e)
             {
                 // Result is unset, and reading it throws, if DoWork threw; that counts as a failure.
-                bool succes = e.Error == null && (bool)e.Result;
+                bool success = e.Error == null && (bool)e.Result;
 
                 WaitForm.HideForm();
-                if (!succes)
+                if (!success)
                 {
                     MessageBox.Show("Communication error, please try again.");
                 }

@@ -183,7 +183,7 @@ namespace VELSATEC.ToolBox
                         worker.ReportProgress(progress);
                     }
 
-                    // The restore command goes out only after this fixed 3-second pause, and no
+                    // The start command goes out only after this fixed 3-second pause, and no
                     // reply to it is read.
                     Thread.Sleep(3000);
                     Xo4Workstation.Connection.SendPacket(new CommandPacket(Command.StartProgram));
